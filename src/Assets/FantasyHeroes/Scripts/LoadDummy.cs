@@ -33,14 +33,15 @@ namespace Assets.FantasyHeroes.Scripts
                 {
                     Debug.Log("Received Dummy Data From GameSparks...");
 
-                    // One shared index is used for every part search. Each search expects it to be
-                    // 0 when it starts, and a match resets it to 0 for the next search.
+                    // One shared index is used for every part search, and each search starts it at
+                    // 0, so a part not found does not shift the next one.
                     int i = 0;
                     //Set the items and colors for all the dummies
                     foreach (Character dummy in dummies)
                     {
                         //sets the head
                         //Load Head
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Head)
                         {
                             //Getting all the string variables and their colors and parsing them
@@ -56,6 +57,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Hair
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Hair)
                         {
                             // Hair is searched by name in Hair, but HairShort is read at the same
@@ -81,6 +83,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Eyebrows
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Eyebrows)
                         {
                             if (sprite.Name == response.ScriptData.GetString("EYEBROWS").ToString())
@@ -93,6 +96,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Eyes
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Eyes)
                         {
                             if (sprite.Name == response.ScriptData.GetString("EYES").ToString())
@@ -105,6 +109,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Mouth
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Mouth)
                         {
                             if (sprite.Name == response.ScriptData.GetString("MOUTH").ToString())
@@ -117,6 +122,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Beard
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Beard)
                         {
                             if (sprite.Name == response.ScriptData.GetString("BEARD").ToString())
@@ -129,6 +135,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Body Texture
+                        i = 0;
                         foreach (var sprite in SpriteCollection.BodyArmL)
                         {
                             // Body is matched against BodyArmL names only. The other nine body
@@ -153,6 +160,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Helmet
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Helmet)
                         {
                             if (sprite.Name == response.ScriptData.GetString("HELMET").ToString())
@@ -165,6 +173,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Armor
+                        i = 0;
                         foreach (var sprite in SpriteCollection.ArmorArmL)
                         {
                             // Armor is matched against ArmorArmL names only. The other nine armour
@@ -189,6 +198,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Back
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Back)
                         {
                             if (sprite.Name == response.ScriptData.GetString("BACK").ToString())
@@ -278,6 +288,7 @@ namespace Assets.FantasyHeroes.Scripts
                     {
                         //sets the head
                         //Load Head
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Head)
                         {
                             //Getting all the string variables and their colors and parsing them
@@ -291,6 +302,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Hair
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Hair)
                         {
                             if (sprite.Name == response.ScriptData.GetString("HAIR").ToString())
@@ -310,6 +322,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Eyebrows
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Eyebrows)
                         {
                             if (sprite.Name == response.ScriptData.GetString("EYEBROWS").ToString())
@@ -322,6 +335,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Eyes
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Eyes)
                         {
                             if (sprite.Name == response.ScriptData.GetString("EYES").ToString())
@@ -334,6 +348,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Mouth
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Mouth)
                         {
                             if (sprite.Name == response.ScriptData.GetString("MOUTH").ToString())
@@ -346,6 +361,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Beard
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Beard)
                         {
                             if (sprite.Name == response.ScriptData.GetString("BEARD").ToString())
@@ -358,6 +374,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Body Texture
+                        i = 0;
                         foreach (var sprite in SpriteCollection.BodyArmL)
                         {
                             // A portrait shows only the head. Body sprites are cleared rather than
@@ -381,6 +398,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Helmet
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Helmet)
                         {
                             if (sprite.Name == response.ScriptData.GetString("HELMET").ToString())
@@ -393,6 +411,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Armor
+                        i = 0;
                         foreach (var sprite in SpriteCollection.ArmorArmL)
                         {
                             // Armour is cleared the same way, and only when the saved armour name
@@ -416,6 +435,7 @@ namespace Assets.FantasyHeroes.Scripts
                         }
 
                         //Load Back
+                        i = 0;
                         foreach (var sprite in SpriteCollection.Back)
                         {
                             // The back item is cleared the same way, and only when the saved back
@@ -489,8 +509,8 @@ namespace Assets.FantasyHeroes.Scripts
                 {
                     Debug.Log("Received Dummy Data From GameSparks...");
 
-                    // One shared index is used for the whole enemy load. It starts at 0 and is
-                    // reset to 0 after each match.
+                    // One shared index is used for the whole enemy load. Each part search starts
+                    // it at 0.
                     int i = 0;
                     //Load the Enemy with the given ID
                     //sets the head
@@ -508,6 +528,7 @@ namespace Assets.FantasyHeroes.Scripts
                     }
 
                     //Load Hair
+                    i = 0;
                     foreach (var sprite in SpriteCollection.Hair)
                     {
                         if (sprite.Name == response.ScriptData.GetString("HAIR").ToString())
@@ -529,6 +550,7 @@ namespace Assets.FantasyHeroes.Scripts
                     }
 
                     //Load Eyebrows
+                    i = 0;
                     foreach (var sprite in SpriteCollection.Eyebrows)
                     {
                         if (sprite.Name == response.ScriptData.GetString("EYEBROWS").ToString())
@@ -541,6 +563,7 @@ namespace Assets.FantasyHeroes.Scripts
                     }
 
                     //Load Eyes
+                    i = 0;
                     foreach (var sprite in SpriteCollection.Eyes)
                     {
                         if (sprite.Name == response.ScriptData.GetString("EYES").ToString())
@@ -553,6 +576,7 @@ namespace Assets.FantasyHeroes.Scripts
                     }
 
                     //Load Mouth
+                    i = 0;
                     foreach (var sprite in SpriteCollection.Mouth)
                     {
                         if (sprite.Name == response.ScriptData.GetString("MOUTH").ToString())
@@ -565,6 +589,7 @@ namespace Assets.FantasyHeroes.Scripts
                     }
 
                     //Load Beard
+                    i = 0;
                     foreach (var sprite in SpriteCollection.Beard)
                     {
                         if (sprite.Name == response.ScriptData.GetString("BEARD").ToString())
@@ -577,6 +602,7 @@ namespace Assets.FantasyHeroes.Scripts
                     }
 
                     //Load Body Texture
+                    i = 0;
                     foreach (var sprite in SpriteCollection.BodyArmL)
                     {
                         // Nine body lists are read at the position found in BodyArmL. All ten
@@ -600,6 +626,7 @@ namespace Assets.FantasyHeroes.Scripts
                     }
 
                     //Load Helmet
+                    i = 0;
                     foreach (var sprite in SpriteCollection.Helmet)
                     {
                         if (sprite.Name == response.ScriptData.GetString("HELMET").ToString())
@@ -612,6 +639,7 @@ namespace Assets.FantasyHeroes.Scripts
                     }
 
                     //Load Armor
+                    i = 0;
                     foreach (var sprite in SpriteCollection.ArmorArmL)
                     {
                         // Nine armour lists are read at the position found in ArmorArmL. All ten
@@ -635,6 +663,7 @@ namespace Assets.FantasyHeroes.Scripts
                     }
 
                     //Load Back
+                    i = 0;
                     foreach (var sprite in SpriteCollection.Back)
                     {
                         if (sprite.Name == response.ScriptData.GetString("BACK").ToString())

@@ -294,9 +294,9 @@ namespace Assets.FantasyHeroes.Scripts
                 {
                     if (!response2.HasErrors)
                     {
-                        // count holds the index of the entry being compared and is reset after a
-                        // match so the next list's search starts at 0. A part whose name isn't
-                        // found keeps its previous sprite.
+                        // count holds the index of the entry being compared, and each list's
+                        // search starts it at 0. A part whose name isn't found keeps its previous
+                        // sprite.
                         int count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Head)
                         {
@@ -308,6 +308,7 @@ namespace Assets.FantasyHeroes.Scripts
                             }
                             count += 1;
                         }
+                        count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Hair)
                         {
                             if (sprite.Name == response2.ScriptData.GetString("HAIR").ToString())
@@ -328,6 +329,7 @@ namespace Assets.FantasyHeroes.Scripts
                             }
                             count += 1;
                         }
+                        count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Eyebrows)
                         {
                             if (sprite.Name == response2.ScriptData.GetString("EYEBROWS").ToString())
@@ -338,6 +340,7 @@ namespace Assets.FantasyHeroes.Scripts
                             }
                             count += 1;
                         }
+                        count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Eyes)
                         {
                             if (sprite.Name == response2.ScriptData.GetString("EYES").ToString())
@@ -348,6 +351,7 @@ namespace Assets.FantasyHeroes.Scripts
                             }
                             count += 1;
                         }
+                        count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Mouth)
                         {
                             if (sprite.Name == response2.ScriptData.GetString("MOUTH").ToString())
@@ -358,6 +362,7 @@ namespace Assets.FantasyHeroes.Scripts
                             }
                             count += 1;
                         }
+                        count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Beard)
                         {
                             if (sprite.Name == response2.ScriptData.GetString("BEARD").ToString())
@@ -368,6 +373,7 @@ namespace Assets.FantasyHeroes.Scripts
                             }
                             count += 1;
                         }
+                        count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Helmet)
                         {
                             if (sprite.Name == response2.ScriptData.GetString("HELMET").ToString())
