@@ -93,7 +93,7 @@ public static class Program
                     Text text => "\"" + text.text + "\"",
                     InputField input => "\"" + input.text + "\"",
                     Image image => image.sprite?.name,
-                    SpriteRenderer renderer => renderer.sprite?.name + " " + renderer.color,
+                    SpriteRenderer renderer => renderer.sprite?.name + " " + renderer.color + " order " + renderer.sortingOrder,
                     Animator animator => States.FirstOrDefault(s => animator.GetCurrentAnimatorStateInfo(0).IsName(s)),
                     _ => null
                 };

@@ -59,6 +59,20 @@ public class JobTests
         return scene.Objects[name].activeSelf;
     }
 
+    /// <summary>
+    /// What the scripts log while a handler and the frames after it run.
+    /// </summary>
+    static string Logged(Scene scene, Action press)
+    {
+        StringWriter log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        press();
+        scene.Frames();
+        Console.SetOut(console);
+        return log.ToString();
+    }
+
     [Fact]
     public void StartScreensGoToLoginAndRegisterAndBack()
     {
@@ -184,13 +198,7 @@ public class JobTests
     public void ProfileLoadsEveryWidget()
     {
         Scene scene = LoggedIn();
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        scene.Player.LoadThePlayer();
-        scene.Frames();
-        Console.SetOut(console);
-        Assert.Contains("Banner ad failed to load", log.ToString());
+        Assert.Contains("Banner ad failed to load", Logged(scene, scene.Player.LoadThePlayer));
         Assert.Equal(new[] { "500", "1200", "3", "Alice", "1", "Won: 0", "Lost: 0", "30", "90 mins" }, new[] { scene.Player.goldText[0], scene.Player.rankText[0], scene.Player.playerStarsText[0], scene.Player.displayNameText[0], scene.Player.arena3TicketText[0], scene.Player.winsText[0], scene.Player.lossesText[0], scene.Player.starPrice, scene.Player.bonusSkulliesTimer }.Select(t => t.text));
         Assert.Equal("rankGold", scene.Player.rankSprite.sprite.name);
         Assert.Equal(new[] { "chestWOOD", "chestGOLD", "chestEMPTY", "chestEMPTY" }, scene.Player.chest.Select(c => c.sprite.name));
@@ -325,13 +333,7 @@ public class JobTests
         scene.Leaderboard.loseMatch();
         scene.Leaderboard.winMatch();
         scene.Frames();
-        StringWriter log = new StringWriter();
-        TextWriter console = Console.Out;
-        Console.SetOut(log);
-        scene.Leaderboard.getLeaderboards();
-        scene.Frames();
-        Console.SetOut(console);
-        Assert.Contains("Rank:1 Name:Alice \n Ratio:0.6666666666666666", log.ToString());
+        Assert.Contains("Rank:1 Name:Alice \n Ratio:0.6666666666666666", Logged(scene, scene.Leaderboard.getLeaderboards));
     }
 
     [Fact]

@@ -29,7 +29,6 @@ namespace GameSparks.Backend
             public string Tournament, TournamentStatus;
             public int TournamentStreak;
             public BotMatch Bot;
-            public Connection Connection;
         }
 
         class BotMatch
@@ -215,7 +214,6 @@ namespace GameSparks.Backend
                     throw new Refused("DETAILS", "UNRECOGNISED");
                 }
                 connection.Player = found;
-                found.Connection = connection;
                 response["userId"] = found.Id;
                 response["displayName"] = found.DisplayName;
                 return;
@@ -232,7 +230,7 @@ namespace GameSparks.Backend
             }
             else if (type == ".MatchmakingRequest")
             {
-                Matchmaking(player, data.GetString("matchShortCode"), data.GetLong("skill") ?? 0);
+                Matchmaking(connection, data.GetString("matchShortCode"), data.GetLong("skill") ?? 0);
             }
             else if (type == ".LeaderboardDataRequest")
             {
@@ -404,12 +402,13 @@ namespace GameSparks.Backend
         /// <summary>
         /// Pairs the player with one waiting with the same code and skill, or says none is found.
         /// </summary>
-        void Matchmaking(Player player, string shortCode, long skill)
+        void Matchmaking(Connection connection, string shortCode, long skill)
         {
+            Player player = connection.Player;
             Waiting other = queue.FirstOrDefault(w => w.Player != player && w.ShortCode == shortCode && w.Skill == skill);
             if (other == null)
             {
-                messages.Add(() => player.Connection.Socket.Receive(new JsonObject { ["@class"] = ".MatchNotFoundMessage" }.ToJsonString()));
+                messages.Add(() => connection.Socket.Receive(new JsonObject { ["@class"] = ".MatchNotFoundMessage" }.ToJsonString()));
                 return;
             }
             queue.Remove(other);
@@ -427,7 +426,7 @@ namespace GameSparks.Backend
                 ["matchId"] = Guid.NewGuid().ToString(),
                 ["participants"] = new JsonArray(new[] { other.Player, player }.Select((p, i) => (JsonNode)new JsonObject { ["id"] = p.Id, ["displayName"] = p.DisplayName, ["peerId"] = i + 1 }).ToArray())
             }.ToJsonString();
-            messages.Add(() => player.Connection.Socket.Receive(message));
+            messages.Add(() => connection.Socket.Receive(message));
         }
     }
 
