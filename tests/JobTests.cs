@@ -54,6 +54,18 @@ public class JobTests
         return scene;
     }
 
+    /// <summary>
+    /// Alice in a bot match of 50 gold whose bot plays the given moves in turn.
+    /// </summary>
+    public static Scene BotMatch(params int[] botMoves)
+    {
+        Scene scene = LoggedIn();
+        scene.Backend.Random = new BotMoves(botMoves);
+        scene.Bot.StartGame(50);
+        scene.Frames();
+        return scene;
+    }
+
     static bool Shown(Scene scene, string name)
     {
         return scene.Objects[name].activeSelf;
@@ -221,10 +233,7 @@ public class JobTests
     [Fact]
     public void BotRoundsPlayToVictory()
     {
-        Scene scene = LoggedIn();
-        scene.Backend.Random = new BotMoves(3);
-        scene.Bot.StartGame(50);
-        scene.Frames();
+        Scene scene = BotMatch(3);
         for (int round = 0; round < 3; round++)
         {
             scene.Rps.ChooseRockBot();
@@ -242,10 +251,7 @@ public class JobTests
     [Fact]
     public void ReturnToMenuAfterAMatchResetsLivesAndHearts()
     {
-        Scene scene = LoggedIn();
-        scene.Backend.Random = new BotMoves(2);
-        scene.Bot.StartGame(50);
-        scene.Frames();
+        Scene scene = BotMatch(2);
         scene.Rps.ChooseRockBot();
         scene.Frames();
         scene.Rps.ReturnToMenu();

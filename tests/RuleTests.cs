@@ -58,10 +58,7 @@ public class RuleTests
     [Fact]
     public void BotMatchEndsInDefeatAndDrawsCostNoLife()
     {
-        Scene scene = JobTests.LoggedIn();
-        scene.Backend.Random = new JobTests.BotMoves(1, 2, 3, 1);
-        scene.Bot.StartGame(50);
-        scene.Frames();
+        Scene scene = JobTests.BotMatch(1, 2, 3, 1);
         scene.Rps.ChooseRockBot();
         scene.Frames();
         Assert.Equal("Draw!", scene.Rps.statusText.text);
