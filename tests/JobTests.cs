@@ -72,6 +72,14 @@ public class JobTests
     }
 
     /// <summary>
+    /// The sprites a figure's renderers show.
+    /// </summary>
+    static string[] Drawn(Character figure)
+    {
+        return figure.GetComponentsInChildren<SpriteRenderer>(true).Where(r => r.sprite != null).Select(r => r.sprite.name).ToArray();
+    }
+
+    /// <summary>
     /// What the scripts log while a handler and the frames after it run.
     /// </summary>
     static string Logged(Scene scene, Action press)
@@ -153,6 +161,7 @@ public class JobTests
 
         scene = LoggedIn(hero: false);
         Assert.True(Shown(scene, "charCanvas") && !Shown(scene, "loginCanvas") && !Shown(scene, "logo"));
+        Assert.Contains("Armor0", Drawn(scene.CharFigure));
 
         scene.Loader.SaveTheDummy();
         scene.Frames();
@@ -171,10 +180,14 @@ public class JobTests
         Scene scene = LoggedIn(hero: false);
         scene.Editor.SetPart("Hair", 3);
         scene.Editor.SetColor("Hair", 0.5f, 0.25f, 1f);
+        scene.Editor.SetPart("Mouth", 7);
+        scene.Editor.SetPart("Helmet", 12);
+        scene.Editor.SetPart("Back", 4);
         scene.Loader.SaveTheDummy();
         scene.Frames();
         Assert.True(Shown(scene, "mainMenuCanvas") && !Shown(scene, "charCanvas"));
         Assert.Equal("Hair3", scene.MyFigure.HairRenderer.sprite.name);
+        Assert.Subset(Drawn(scene.MyFigure).ToHashSet(), new[] { "Mouth7", "Helmet12", "Back4" }.ToHashSet());
         Assert.Equal("RGBA(0.500, 0.250, 1.000, 1.000)", scene.MyFigure.HairRenderer.color.ToString());
     }
 
@@ -227,6 +240,7 @@ public class JobTests
         Assert.Equal("Alice", scene.Bot.player1Text.text);
         Assert.Equal("Bot Lucky", scene.Bot.player2Text.text);
         Assert.NotNull(scene.EnemyFigure.HeadRenderer.sprite);
+        Assert.Contains(Drawn(scene.EnemyFigure), name => name.StartsWith("Helmet"));
         Assert.StartsWith("level", scene.Bot.inGameBackground.sprite.name);
     }
 

@@ -14,6 +14,8 @@ namespace Assets.FantasyHeroes.Scripts
         public SpriteRenderer HeadRenderer, EarsRenderer, HairRenderer, EyebrowsRenderer, EyesRenderer, BeardRenderer;
         public SpriteRenderer BodyArmLRenderer, BodyPelvisRenderer, BodyTorsoRenderer, PrimaryMeleeWeaponRenderer;
         public SpriteRenderer[] BodyArmRRenderers, BodyForearmLRenderers, BodyForearmRRenderers, BodyHandLRenderers, BodyHandRRenderers, BodyLegRenderers, BodyShinRenderers;
+        SpriteRenderer MouthRenderer, HelmetRenderer, BackRenderer;
+        SpriteRenderer[] ArmorRenderers;
 
         public Animator Animator;
 
@@ -37,6 +39,15 @@ namespace Assets.FantasyHeroes.Scripts
             BodyHandRRenderers = Renderers("BodyHandR");
             BodyLegRenderers = Renderers("BodyLeg");
             BodyShinRenderers = Renderers("BodyShin");
+            MouthRenderer = Renderer("Mouth");
+            HelmetRenderer = Renderer("Helmet");
+            BackRenderer = Renderer("Back");
+            string[] armorParts = { "ArmL", "ArmR", "ForearmL", "ForearmR", "HandL", "HandR", "Leg", "Pelvis", "Shin", "Torso" };
+            ArmorRenderers = new SpriteRenderer[armorParts.Length];
+            for (int i = 0; i < armorParts.Length; i++)
+            {
+                ArmorRenderers[i] = Renderer("Armor" + armorParts[i]);
+            }
         }
 
         SpriteRenderer Renderer(string part)
@@ -52,7 +63,7 @@ namespace Assets.FantasyHeroes.Scripts
         }
 
         /// <summary>
-        /// Puts each part's sprite on its renderer(s); the ears are drawn from the head's sheet.
+        /// Puts each part's sprite on its renderer(s), a null part showing nothing; the ears are drawn from the head's sheet.
         /// </summary>
         public void Initialize()
         {
@@ -72,6 +83,14 @@ namespace Assets.FantasyHeroes.Scripts
             Show(BodyHandRRenderers, BodyHandR);
             Show(BodyLegRenderers, BodyLeg);
             Show(BodyShinRenderers, BodyShin);
+            MouthRenderer.sprite = Mouth;
+            HelmetRenderer.sprite = Helmet;
+            BackRenderer.sprite = Back;
+            Sprite[] armor = { ArmorArmL, ArmorArmR, ArmorForearmL, ArmorForearmR, ArmorHandL, ArmorHandR, ArmorLeg, ArmorPelvis, ArmorShin, ArmorTorso };
+            for (int i = 0; i < armor.Length; i++)
+            {
+                ArmorRenderers[i].sprite = armor[i];
+            }
         }
 
         static void Show(SpriteRenderer[] renderers, Sprite sprite)
