@@ -19,6 +19,11 @@ namespace Assets.FantasyHeroes.Scripts
 
         public Animator Animator;
 
+        /// <summary>
+        /// The ten pieces that the body and the armour are each cut into.
+        /// </summary>
+        internal static readonly string[] Pieces = { "ArmL", "ArmR", "ForearmL", "ForearmR", "HandL", "HandR", "Leg", "Pelvis", "Shin", "Torso" };
+
         void Awake()
         {
             Animator = gameObject.AddComponent<Animator>();
@@ -42,11 +47,10 @@ namespace Assets.FantasyHeroes.Scripts
             MouthRenderer = Renderer("Mouth");
             HelmetRenderer = Renderer("Helmet");
             BackRenderer = Renderer("Back");
-            string[] armorParts = { "ArmL", "ArmR", "ForearmL", "ForearmR", "HandL", "HandR", "Leg", "Pelvis", "Shin", "Torso" };
-            ArmorRenderers = new SpriteRenderer[armorParts.Length];
-            for (int i = 0; i < armorParts.Length; i++)
+            ArmorRenderers = new SpriteRenderer[Pieces.Length];
+            for (int i = 0; i < Pieces.Length; i++)
             {
-                ArmorRenderers[i] = Renderer("Armor" + armorParts[i]);
+                ArmorRenderers[i] = Renderer("Armor" + Pieces[i]);
             }
         }
 

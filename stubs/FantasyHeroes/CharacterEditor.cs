@@ -18,7 +18,6 @@ namespace Assets.FantasyHeroes.Scripts
 
         static readonly string[] Parts = { "Head", "Hair", "Eyebrows", "Eyes", "Mouth", "Beard", "Body", "Helmet", "Armor", "Back" };
         static readonly string[] Optional = { "Hair", "Eyebrows", "Beard", "Helmet", "Back" };
-        static readonly string[] Pieces = { "ArmL", "ArmR", "ForearmL", "ForearmR", "HandL", "HandR", "Leg", "Pelvis", "Shin", "Torso" };
 
         /// <summary>
         /// Dresses the Character in a first look, the first entry of each part, and shows it.
@@ -80,7 +79,7 @@ namespace Assets.FantasyHeroes.Scripts
 
         static string[] Fields(string part)
         {
-            return part == "Body" || part == "Armor" ? Pieces.Select(piece => part + piece).ToArray() : new[] { part };
+            return part == "Body" || part == "Armor" ? Character.Pieces.Select(piece => part + piece).ToArray() : new[] { part };
         }
 
         List<SpriteGroupEntry> List(string field)
