@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Assets.FantasyHeroes.Scripts;
 using GameSparks.Platforms;
@@ -86,6 +87,10 @@ public class RuleTests
         scene.Bot.StartGame(501);
         scene.Frames();
         Assert.True(Shown(scene, "mainMenuCanvas") && !Shown(scene, "inGameCanvas"));
+        // With no match the backend refuses the move, and the buttons come back.
+        scene.Rps.ChooseRockBot();
+        scene.Frames();
+        Assert.True(Shown(scene, "rpsBttns"));
     }
 
     [Fact]
@@ -100,7 +105,7 @@ public class RuleTests
         Assert.True(!Shown(scene, "claimRewardBttn") && Shown(scene, "searchBttn"));
         scene.Tour.setupExpert(1, "WON");
         Assert.Equal(new[] { "chestSAPPHIRE", "chestEMERALD", "chestRUBY" }, new[] { 0, 4, 6 }.Select(i => scene.Tour.chest[i].sprite.name));
-        Assert.True(!Shown(scene, "claimRewardBttn") && !Shown(scene, "searchBttn"));
+        Assert.True(Shown(scene, "claimRewardBttn") && !Shown(scene, "searchBttn"));
         scene.Tour.finishTournament();
         scene.Frames();
         Assert.Equal(new[] { true, false, false }, scene.LadderHeads.Take(3).Select(h => h.gameObject.activeSelf));
@@ -140,8 +145,11 @@ public class RuleTests
     [Fact]
     public void HeroRoundTripsWithAndWithoutOptionalParts()
     {
+        // A device whose decimal separator is a comma reads the colours as they were saved.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Scene scene = JobTests.LoggedIn(hero: false);
-        foreach (string part in new[] { "Beard", "Helmet", "Back" })
+        foreach (string part in new[] { "Eyebrows", "Beard", "Helmet", "Back" })
         {
             scene.Editor.SetPart(part, -1);
         }
@@ -157,11 +165,12 @@ public class RuleTests
         scene.Frames();
         foreach (Character figure in new[] { scene.MyFigure, scene.EnemyFigure })
         {
-            Assert.Equal(new[] { "Mouth5", "Body1", "Armor7" }, new[] { figure.Mouth, figure.BodyShin, figure.ArmorTorso }.Select(s => s.name));
+            Assert.Equal(new[] { "Eyes0", "Mouth5", "Body1", "Armor7" }, new[] { figure.Eyes, figure.Mouth, figure.BodyShin, figure.ArmorTorso }.Select(s => s.name));
             Assert.Null(figure.Beard);
             Assert.Equal("RGBA(0.250, 0.500, 0.750, 1.000)", figure.BodyLegRenderers[1].color.ToString());
         }
-        Assert.Equal("Mouth5", scene.RivalHeads[0].Mouth.name);
+        Assert.Equal(new[] { "Eyes0", "Mouth5" }, new[] { scene.RivalHeads[0].Eyes, scene.RivalHeads[0].Mouth }.Select(s => s.name));
+        Assert.Equal("RGBA(0.250, 0.500, 0.750, 1.000)", scene.RivalHeads[0].EarsRenderer.color.ToString());
         Assert.Equal("Body1", scene.CharFigure.BodyArmL.name);
         Assert.Equal(-1, scene.Editor.Dropdowns["Helmet"]);
         Assert.Equal(7, scene.Editor.Dropdowns["Armor"]);
@@ -173,5 +182,6 @@ public class RuleTests
         Assert.Equal("Helmet9", scene.MyHead.Helmet.name);
         Assert.Same(scene.Sprites.HairShort[0].Sprite, scene.MyFigure.Hair);
         Assert.Equal("Beard1", scene.MyFigure.BeardRenderer.sprite.name);
+        CultureInfo.CurrentCulture = culture;
     }
 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using GameSparks.Api.Responses;
 using GameSparks.Core;
 using UnityEngine;
@@ -224,28 +225,28 @@ namespace Assets.FantasyHeroes.Scripts
                         // All four parts must be present. A string with fewer than four
                         // commas-separated values throws on the index, and text that is not a
                         // number throws in float.Parse.
-                        dummy.HairRenderer.color = new Color(float.Parse(hairColorValues[0]), float.Parse(hairColorValues[1]), float.Parse(hairColorValues[2]), float.Parse(hairColorValues[3]));
+                        dummy.HairRenderer.color = new Color(float.Parse(hairColorValues[0], CultureInfo.InvariantCulture), float.Parse(hairColorValues[1], CultureInfo.InvariantCulture), float.Parse(hairColorValues[2], CultureInfo.InvariantCulture), float.Parse(hairColorValues[3], CultureInfo.InvariantCulture));
 
                         //Get eyebrowsColor string and seperate it to be parsed as a float
                         string eyebrowsColor = response.ScriptData.GetString("EYEBROWSCOLOR").ToString();
                         string replaceEyebrowsColor = eyebrowsColor.Replace("RGBA(", string.Empty);
                         string replaceEyebrowsColors = replaceEyebrowsColor.Replace(")", string.Empty);
                         string[] eyebrowsColorValues = replaceEyebrowsColors.Split(',');
-                        dummy.EyebrowsRenderer.color = new Color(float.Parse(eyebrowsColorValues[0]), float.Parse(eyebrowsColorValues[1]), float.Parse(eyebrowsColorValues[2]), float.Parse(eyebrowsColorValues[3]));
+                        dummy.EyebrowsRenderer.color = new Color(float.Parse(eyebrowsColorValues[0], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[1], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[2], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[3], CultureInfo.InvariantCulture));
 
                         //Get eyesColor string and seperate it to be parsed as a float
                         string eyesColor = response.ScriptData.GetString("EYESCOLOR").ToString();
                         string replaceEyesColor = eyesColor.Replace("RGBA(", string.Empty);
                         string replaceEyesColors = replaceEyesColor.Replace(")", string.Empty);
                         string[] eyesColorValues = replaceEyesColors.Split(',');
-                        dummy.EyesRenderer.color = new Color(float.Parse(eyesColorValues[0]), float.Parse(eyesColorValues[1]), float.Parse(eyesColorValues[2]), float.Parse(eyesColorValues[3]));
+                        dummy.EyesRenderer.color = new Color(float.Parse(eyesColorValues[0], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[1], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[2], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[3], CultureInfo.InvariantCulture));
 
                         //Get beardColor string and seperate it to be parsed as a float
                         string beardColor = response.ScriptData.GetString("BEARDCOLOR").ToString();
                         string replaceBeardColor = beardColor.Replace("RGBA(", string.Empty);
                         string replaceBeardColors = replaceBeardColor.Replace(")", string.Empty);
                         string[] beardColorValues = replaceBeardColors.Split(',');
-                        dummy.BeardRenderer.color = new Color(float.Parse(beardColorValues[0]), float.Parse(beardColorValues[1]), float.Parse(beardColorValues[2]), float.Parse(beardColorValues[3]));
+                        dummy.BeardRenderer.color = new Color(float.Parse(beardColorValues[0], CultureInfo.InvariantCulture), float.Parse(beardColorValues[1], CultureInfo.InvariantCulture), float.Parse(beardColorValues[2], CultureInfo.InvariantCulture), float.Parse(beardColorValues[3], CultureInfo.InvariantCulture));
 
                         //Get bodyColor string and seperate it to be parsed as a float
                         string bodyColor = response.ScriptData.GetString("BODYCOLOR").ToString();
@@ -255,25 +256,25 @@ namespace Assets.FantasyHeroes.Scripts
                         // One body colour tints every skin piece, including the head and ears.
                         // Every right-hand, forearm, hand, leg and shin renderer set here must
                         // have at least two entries.
-                        dummy.BodyArmLRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyArmRRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyArmRRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyForearmLRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyForearmLRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyForearmRRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyForearmRRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyHandLRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyHandLRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyHandRRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyHandRRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyLegRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyLegRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyShinRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyShinRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyPelvisRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.BodyTorsoRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.HeadRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.EarsRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
+                        dummy.BodyArmLRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyArmRRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyArmRRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyForearmLRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyForearmLRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyForearmRRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyForearmRRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyHandLRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyHandLRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyHandRRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyHandRRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyLegRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyLegRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyShinRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyShinRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyPelvisRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.BodyTorsoRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.HeadRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.EarsRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
 
                         // Initialize runs after every sprite and colour is set, so the figure is
                         // rebuilt from the finished look.
@@ -454,28 +455,28 @@ namespace Assets.FantasyHeroes.Scripts
                         string replaceHairColor = hairColor.Replace("RGBA(", string.Empty);
                         string replaceHairColors = replaceHairColor.Replace(")", string.Empty);
                         string[] hairColorValues = replaceHairColors.Split(',');
-                        dummy.HairRenderer.color = new Color(float.Parse(hairColorValues[0]), float.Parse(hairColorValues[1]), float.Parse(hairColorValues[2]), float.Parse(hairColorValues[3]));
+                        dummy.HairRenderer.color = new Color(float.Parse(hairColorValues[0], CultureInfo.InvariantCulture), float.Parse(hairColorValues[1], CultureInfo.InvariantCulture), float.Parse(hairColorValues[2], CultureInfo.InvariantCulture), float.Parse(hairColorValues[3], CultureInfo.InvariantCulture));
 
                         //Get eyebrowsColor string and seperate it to be parsed as a float
                         string eyebrowsColor = response.ScriptData.GetString("EYEBROWSCOLOR").ToString();
                         string replaceEyebrowsColor = eyebrowsColor.Replace("RGBA(", string.Empty);
                         string replaceEyebrowsColors = replaceEyebrowsColor.Replace(")", string.Empty);
                         string[] eyebrowsColorValues = replaceEyebrowsColors.Split(',');
-                        dummy.EyebrowsRenderer.color = new Color(float.Parse(eyebrowsColorValues[0]), float.Parse(eyebrowsColorValues[1]), float.Parse(eyebrowsColorValues[2]), float.Parse(eyebrowsColorValues[3]));
+                        dummy.EyebrowsRenderer.color = new Color(float.Parse(eyebrowsColorValues[0], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[1], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[2], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[3], CultureInfo.InvariantCulture));
 
                         //Get eyesColor string and seperate it to be parsed as a float
                         string eyesColor = response.ScriptData.GetString("EYESCOLOR").ToString();
                         string replaceEyesColor = eyesColor.Replace("RGBA(", string.Empty);
                         string replaceEyesColors = replaceEyesColor.Replace(")", string.Empty);
                         string[] eyesColorValues = replaceEyesColors.Split(',');
-                        dummy.EyesRenderer.color = new Color(float.Parse(eyesColorValues[0]), float.Parse(eyesColorValues[1]), float.Parse(eyesColorValues[2]), float.Parse(eyesColorValues[3]));
+                        dummy.EyesRenderer.color = new Color(float.Parse(eyesColorValues[0], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[1], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[2], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[3], CultureInfo.InvariantCulture));
 
                         //Get beardColor string and seperate it to be parsed as a float
                         string beardColor = response.ScriptData.GetString("BEARDCOLOR").ToString();
                         string replaceBeardColor = beardColor.Replace("RGBA(", string.Empty);
                         string replaceBeardColors = replaceBeardColor.Replace(")", string.Empty);
                         string[] beardColorValues = replaceBeardColors.Split(',');
-                        dummy.BeardRenderer.color = new Color(float.Parse(beardColorValues[0]), float.Parse(beardColorValues[1]), float.Parse(beardColorValues[2]), float.Parse(beardColorValues[3]));
+                        dummy.BeardRenderer.color = new Color(float.Parse(beardColorValues[0], CultureInfo.InvariantCulture), float.Parse(beardColorValues[1], CultureInfo.InvariantCulture), float.Parse(beardColorValues[2], CultureInfo.InvariantCulture), float.Parse(beardColorValues[3], CultureInfo.InvariantCulture));
 
                         //Get bodyColor string and seperate it to be parsed as a float
                         string bodyColor = response.ScriptData.GetString("BODYCOLOR").ToString();
@@ -484,8 +485,8 @@ namespace Assets.FantasyHeroes.Scripts
                         string[] bodyColorValues = replaceBodyColors.Split(',');
                         // Only the head and ears take the skin colour here, because the body
                         // pieces above were cleared.
-                        dummy.HeadRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                        dummy.EarsRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
+                        dummy.HeadRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        dummy.EarsRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
                         // The editor dropdowns are not set up again here. Only the figure itself
                         // is rebuilt.
                         dummy.Initialize();
@@ -682,28 +683,28 @@ namespace Assets.FantasyHeroes.Scripts
                     string replaceHairColor = hairColor.Replace("RGBA(", string.Empty);
                     string replaceHairColors = replaceHairColor.Replace(")", string.Empty);
                     string[] hairColorValues = replaceHairColors.Split(',');
-                    enemyDummy.HairRenderer.color = new Color(float.Parse(hairColorValues[0]), float.Parse(hairColorValues[1]), float.Parse(hairColorValues[2]), float.Parse(hairColorValues[3]));
+                    enemyDummy.HairRenderer.color = new Color(float.Parse(hairColorValues[0], CultureInfo.InvariantCulture), float.Parse(hairColorValues[1], CultureInfo.InvariantCulture), float.Parse(hairColorValues[2], CultureInfo.InvariantCulture), float.Parse(hairColorValues[3], CultureInfo.InvariantCulture));
 
                     //Get eyebrowsColor string and seperate it to be parsed as a float
                     string eyebrowsColor = response.ScriptData.GetString("EYEBROWSCOLOR").ToString();
                     string replaceEyebrowsColor = eyebrowsColor.Replace("RGBA(", string.Empty);
                     string replaceEyebrowsColors = replaceEyebrowsColor.Replace(")", string.Empty);
                     string[] eyebrowsColorValues = replaceEyebrowsColors.Split(',');
-                    enemyDummy.EyebrowsRenderer.color = new Color(float.Parse(eyebrowsColorValues[0]), float.Parse(eyebrowsColorValues[1]), float.Parse(eyebrowsColorValues[2]), float.Parse(eyebrowsColorValues[3]));
+                    enemyDummy.EyebrowsRenderer.color = new Color(float.Parse(eyebrowsColorValues[0], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[1], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[2], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[3], CultureInfo.InvariantCulture));
 
                     //Get eyesColor string and seperate it to be parsed as a float
                     string eyesColor = response.ScriptData.GetString("EYESCOLOR").ToString();
                     string replaceEyesColor = eyesColor.Replace("RGBA(", string.Empty);
                     string replaceEyesColors = replaceEyesColor.Replace(")", string.Empty);
                     string[] eyesColorValues = replaceEyesColors.Split(',');
-                    enemyDummy.EyesRenderer.color = new Color(float.Parse(eyesColorValues[0]), float.Parse(eyesColorValues[1]), float.Parse(eyesColorValues[2]), float.Parse(eyesColorValues[3]));
+                    enemyDummy.EyesRenderer.color = new Color(float.Parse(eyesColorValues[0], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[1], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[2], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[3], CultureInfo.InvariantCulture));
 
                     //Get beardColor string and seperate it to be parsed as a float
                     string beardColor = response.ScriptData.GetString("BEARDCOLOR").ToString();
                     string replaceBeardColor = beardColor.Replace("RGBA(", string.Empty);
                     string replaceBeardColors = replaceBeardColor.Replace(")", string.Empty);
                     string[] beardColorValues = replaceBeardColors.Split(',');
-                    enemyDummy.BeardRenderer.color = new Color(float.Parse(beardColorValues[0]), float.Parse(beardColorValues[1]), float.Parse(beardColorValues[2]), float.Parse(beardColorValues[3]));
+                    enemyDummy.BeardRenderer.color = new Color(float.Parse(beardColorValues[0], CultureInfo.InvariantCulture), float.Parse(beardColorValues[1], CultureInfo.InvariantCulture), float.Parse(beardColorValues[2], CultureInfo.InvariantCulture), float.Parse(beardColorValues[3], CultureInfo.InvariantCulture));
 
                     //Get bodyColor string and seperate it to be parsed as a float
                     string bodyColor = response.ScriptData.GetString("BODYCOLOR").ToString();
@@ -712,25 +713,25 @@ namespace Assets.FantasyHeroes.Scripts
                     string[] bodyColorValues = replaceBodyColors.Split(',');
                     // The enemy's skin colour is applied to every body piece, plus the head and
                     // ears. Each renderer array indexed here needs at least two entries.
-                    enemyDummy.BodyArmLRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyArmRRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyArmRRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyForearmLRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyForearmLRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyForearmRRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyForearmRRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyHandLRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyHandLRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyHandRRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyHandRRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyLegRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyLegRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyShinRenderers[0].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyShinRenderers[1].color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyPelvisRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.BodyTorsoRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.HeadRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
-                    enemyDummy.EarsRenderer.color = new Color(float.Parse(bodyColorValues[0]), float.Parse(bodyColorValues[1]), float.Parse(bodyColorValues[2]), float.Parse(bodyColorValues[3]));
+                    enemyDummy.BodyArmLRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyArmRRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyArmRRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyForearmLRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyForearmLRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyForearmRRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyForearmRRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyHandLRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyHandLRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyHandRRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyHandRRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyLegRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyLegRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyShinRenderers[0].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyShinRenderers[1].color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyPelvisRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.BodyTorsoRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.HeadRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                    enemyDummy.EarsRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
                     // Initialize runs after all sprites and colours are set.
                     enemyDummy.Initialize();
                 }

@@ -106,7 +106,7 @@ namespace Assets.FantasyHeroes.Scripts
 
     /// <summary>
     /// Bot round with move code 1. The buttons stay hidden until the reply's ENDMATCHDATA is
-    /// "Play".
+    /// "Play", or come back at once when the request fails, so the move can be sent again.
     /// </summary>
     public void ChooseRockBot()
     {
@@ -153,6 +153,7 @@ namespace Assets.FantasyHeroes.Scripts
         }
         else
         {
+          rpsBttns.SetActive(true);
           Debug.Log("Error Loading Dummy Data...");
         }
       });
@@ -199,6 +200,7 @@ namespace Assets.FantasyHeroes.Scripts
         }
         else
         {
+          rpsBttns.SetActive(true);
           Debug.Log("Error Loading Dummy Data...");
         }
       });
@@ -245,6 +247,7 @@ namespace Assets.FantasyHeroes.Scripts
         }
         else
         {
+          rpsBttns.SetActive(true);
           Debug.Log("Error Loading win or lose");
         }
       });

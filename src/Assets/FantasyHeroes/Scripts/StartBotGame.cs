@@ -146,8 +146,8 @@ namespace Assets.FantasyHeroes.Scripts
                         this.player1Text.text = response.ScriptData.GetString("DISPLAYNAME").ToString();
                         this.player2Text.text = "Bot Lucky";
 
-                        // Range(0, 14) picks an index from 0 to 13.
-                        this.inGameBackground.sprite = backgroundArray[UnityEngine.Random.Range(0, 14)];
+                        // Range(0, Count) picks any index of the list.
+                        this.inGameBackground.sprite = backgroundArray[UnityEngine.Random.Range(0, backgroundArray.Count)];
                         
                     }
                 }

@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -235,13 +236,14 @@ namespace Assets.FantasyHeroes.Scripts
 
             fillEnemyHeads();
 
-            // Only the search button is toggled here; the claim button keeps its current state.
             if (status == "UNFINISHED")
             {
+                claimRewardBttn.SetActive(false);
                 searchBttn.SetActive(true);
             }
             else
             {
+                claimRewardBttn.SetActive(true);
                 searchBttn.SetActive(false);
             }
 
@@ -387,39 +389,40 @@ namespace Assets.FantasyHeroes.Scripts
 
                         // Colors arrive as text like "RGBA(1.000, 0.500, 0.000, 1.000)". Stripping
                         // the wrapper and splitting on commas gives Color(1, 0.5, 0, 1).
-                        // float.Parse accepts the leading spaces but uses the current culture's
-                        // decimal separator, and all four parts are required.
+                        // float.Parse accepts the leading spaces and reads the dot that
+                        // Color.ToString() writes whatever the device's culture, and all four
+                        // parts are required.
                         string hColor1 = (response2.ScriptData.GetString("HAIRCOLOR")).ToString();
                         var hColor1Intermediate = hColor1.Replace("RGBA(", string.Empty);
                         var hColor1Intermediate2 = hColor1Intermediate.Replace(")", string.Empty);
                         string[] hColor1Split = hColor1Intermediate2.Split(',');
-                        enemyHeads[i].HairRenderer.color = new Color(float.Parse(hColor1Split[0]), float.Parse(hColor1Split[1]), float.Parse(hColor1Split[2]), float.Parse(hColor1Split[3]));
+                        enemyHeads[i].HairRenderer.color = new Color(float.Parse(hColor1Split[0], CultureInfo.InvariantCulture), float.Parse(hColor1Split[1], CultureInfo.InvariantCulture), float.Parse(hColor1Split[2], CultureInfo.InvariantCulture), float.Parse(hColor1Split[3], CultureInfo.InvariantCulture));
 
                         string hColor2 = (response2.ScriptData.GetString("EYEBROWSCOLOR")).ToString();
                         var hColor2Intermediate = hColor2.Replace("RGBA(", string.Empty);
                         var hColor2Intermediate2 = hColor2Intermediate.Replace(")", string.Empty);
                         string[] hColor2Split = hColor2Intermediate2.Split(',');
-                        enemyHeads[i].EyebrowsRenderer.color = new Color(float.Parse(hColor2Split[0]), float.Parse(hColor2Split[1]), float.Parse(hColor2Split[2]), float.Parse(hColor2Split[3]));
+                        enemyHeads[i].EyebrowsRenderer.color = new Color(float.Parse(hColor2Split[0], CultureInfo.InvariantCulture), float.Parse(hColor2Split[1], CultureInfo.InvariantCulture), float.Parse(hColor2Split[2], CultureInfo.InvariantCulture), float.Parse(hColor2Split[3], CultureInfo.InvariantCulture));
 
                         string hColor3 = (response2.ScriptData.GetString("EYESCOLOR")).ToString();
                         var hColor3Intermediate = hColor3.Replace("RGBA(", string.Empty);
                         var hColor3Intermediate2 = hColor3Intermediate.Replace(")", string.Empty);
                         string[] hColor3Split = hColor3Intermediate2.Split(',');
-                        enemyHeads[i].EyesRenderer.color = new Color(float.Parse(hColor3Split[0]), float.Parse(hColor3Split[1]), float.Parse(hColor3Split[2]), float.Parse(hColor3Split[3]));
+                        enemyHeads[i].EyesRenderer.color = new Color(float.Parse(hColor3Split[0], CultureInfo.InvariantCulture), float.Parse(hColor3Split[1], CultureInfo.InvariantCulture), float.Parse(hColor3Split[2], CultureInfo.InvariantCulture), float.Parse(hColor3Split[3], CultureInfo.InvariantCulture));
 
                         string hColor4 = (response2.ScriptData.GetString("BEARDCOLOR")).ToString();
                         var hColor4Intermediate = hColor4.Replace("RGBA(", string.Empty);
                         var hColor4Intermediate2 = hColor4Intermediate.Replace(")", string.Empty);
                         string[] hColor4Split = hColor4Intermediate2.Split(',');
-                        enemyHeads[i].BeardRenderer.color = new Color(float.Parse(hColor4Split[0]), float.Parse(hColor4Split[1]), float.Parse(hColor4Split[2]), float.Parse(hColor4Split[3]));
+                        enemyHeads[i].BeardRenderer.color = new Color(float.Parse(hColor4Split[0], CultureInfo.InvariantCulture), float.Parse(hColor4Split[1], CultureInfo.InvariantCulture), float.Parse(hColor4Split[2], CultureInfo.InvariantCulture), float.Parse(hColor4Split[3], CultureInfo.InvariantCulture));
 
                         string hColor5 = (response2.ScriptData.GetString("BODYCOLOR")).ToString();
                         var hColor5Intermediate = hColor5.Replace("RGBA(", string.Empty);
                         var hColor5Intermediate2 = hColor5Intermediate.Replace(")", string.Empty);
                         string[] hColor5Split = hColor5Intermediate2.Split(',');
                         // The skin color is applied to both head and ears so they match.
-                        enemyHeads[i].HeadRenderer.color = new Color(float.Parse(hColor5Split[0]), float.Parse(hColor5Split[1]), float.Parse(hColor5Split[2]), float.Parse(hColor5Split[3]));
-                        enemyHeads[i].EarsRenderer.color = new Color(float.Parse(hColor5Split[0]), float.Parse(hColor5Split[1]), float.Parse(hColor5Split[2]), float.Parse(hColor5Split[3]));
+                        enemyHeads[i].HeadRenderer.color = new Color(float.Parse(hColor5Split[0], CultureInfo.InvariantCulture), float.Parse(hColor5Split[1], CultureInfo.InvariantCulture), float.Parse(hColor5Split[2], CultureInfo.InvariantCulture), float.Parse(hColor5Split[3], CultureInfo.InvariantCulture));
+                        enemyHeads[i].EarsRenderer.color = new Color(float.Parse(hColor5Split[0], CultureInfo.InvariantCulture), float.Parse(hColor5Split[1], CultureInfo.InvariantCulture), float.Parse(hColor5Split[2], CultureInfo.InvariantCulture), float.Parse(hColor5Split[3], CultureInfo.InvariantCulture));
 
                         // Initialize runs only after every sprite and color is set, and the
                         // portrait is revealed after that.
