@@ -62,45 +62,45 @@ namespace Assets.FantasyHeroes.Scripts
     {
       // Payload keys: 1 is the sender's peer id, 2 is a fresh GUID for this move, and 3 is the
       // move code (1 rock, 2 paper, 3 scissors). It is sent reliably with op code 1.
-      using (RTData titsData = RTData.Get())
+      using (RTData moveData = RTData.Get())
       {
         // Hiding the buttons means only one move goes out per click until something shows them
         // again.
         pvprpsBttns.SetActive(false);
         System.Guid id = System.Guid.NewGuid();
-        titsData.SetInt(1u, GameSparksManager.Instance().GetRTSession().PeerId.Value);
-        titsData.SetString(2u, id.ToString());
+        moveData.SetInt(1u, GameSparksManager.Instance().GetRTSession().PeerId.Value);
+        moveData.SetString(2u, id.ToString());
 
-        titsData.SetInt(3u, 1);
-        GameController.Instance().SendRTData(1, GameSparksRT.DeliveryIntent.RELIABLE, titsData);
+        moveData.SetInt(3u, 1);
+        GameController.Instance().SendRTData(1, GameSparksRT.DeliveryIntent.RELIABLE, moveData);
       }
     }
 
     public void ChoosePaper()
     {
-      using (RTData titsData = RTData.Get())
+      using (RTData moveData = RTData.Get())
       {
         pvprpsBttns.SetActive(false);
         System.Guid id = System.Guid.NewGuid();
-        titsData.SetInt(1u, GameSparksManager.Instance().GetRTSession().PeerId.Value);
-        titsData.SetString(2u, id.ToString());
+        moveData.SetInt(1u, GameSparksManager.Instance().GetRTSession().PeerId.Value);
+        moveData.SetString(2u, id.ToString());
 
-        titsData.SetInt(3u, 2);
-        GameController.Instance().SendRTData(1, GameSparksRT.DeliveryIntent.RELIABLE, titsData);
+        moveData.SetInt(3u, 2);
+        GameController.Instance().SendRTData(1, GameSparksRT.DeliveryIntent.RELIABLE, moveData);
       }
     }
 
     public void ChooseScissors()
     {
-      using (RTData titsData = RTData.Get())
+      using (RTData moveData = RTData.Get())
       {
         pvprpsBttns.SetActive(false);
         System.Guid id = System.Guid.NewGuid();
-        titsData.SetInt(1u, GameSparksManager.Instance().GetRTSession().PeerId.Value);
-        titsData.SetString(2u, id.ToString());
+        moveData.SetInt(1u, GameSparksManager.Instance().GetRTSession().PeerId.Value);
+        moveData.SetString(2u, id.ToString());
 
-        titsData.SetInt(3u, 3);
-        GameController.Instance().SendRTData(1, GameSparksRT.DeliveryIntent.RELIABLE, titsData);
+        moveData.SetInt(3u, 3);
+        GameController.Instance().SendRTData(1, GameSparksRT.DeliveryIntent.RELIABLE, moveData);
       }
     }
 
@@ -352,8 +352,7 @@ namespace Assets.FantasyHeroes.Scripts
     /// </summary>
     private IEnumerator GoToMenu()
     {
-      float time = 0f;
-      yield return new WaitForSeconds(time);
+      yield return new WaitForSeconds(0f);
       myScoreInt = 3;
       enemyScoreInt = 3;
 
