@@ -292,9 +292,9 @@ namespace Assets.FantasyHeroes.Scripts
         {
             new GameSparks.Api.Requests.LogEventRequest().SetEventKey("GETHEADS")
                 .SetEventAttribute("ID", id)
-                .Send((response2) =>
+                .Send((response) =>
                 {
-                    if (!response2.HasErrors)
+                    if (!response.HasErrors)
                     {
                         // count holds the index of the entry being compared, and each list's
                         // search starts it at 0. A part whose name isn't found keeps its previous
@@ -302,7 +302,7 @@ namespace Assets.FantasyHeroes.Scripts
                         int count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Head)
                         {
-                            if (sprite.Name == response2.ScriptData.GetString("HEAD").ToString())
+                            if (sprite.Name == response.ScriptData.GetString("HEAD").ToString())
                             {
                                 enemyHeads[i].Head = SpriteCollection.Head[count].Sprite;
                                 count = 0;
@@ -313,12 +313,12 @@ namespace Assets.FantasyHeroes.Scripts
                         count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Hair)
                         {
-                            if (sprite.Name == response2.ScriptData.GetString("HAIR").ToString())
+                            if (sprite.Name == response.ScriptData.GetString("HAIR").ToString())
                             {
                                 // With a helmet, the short hair variant is taken at the index
                                 // found in Hair, so HairShort must list the same styles in the
                                 // same order.
-                                if (response2.ScriptData.GetString("HELMET").ToString() != "Empty")
+                                if (response.ScriptData.GetString("HELMET").ToString() != "Empty")
                                 {
                                     enemyHeads[i].Hair = SpriteCollection.HairShort[count].Sprite;
                                 }
@@ -334,7 +334,7 @@ namespace Assets.FantasyHeroes.Scripts
                         count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Eyebrows)
                         {
-                            if (sprite.Name == response2.ScriptData.GetString("EYEBROWS").ToString())
+                            if (sprite.Name == response.ScriptData.GetString("EYEBROWS").ToString())
                             {
                                 enemyHeads[i].Eyebrows = SpriteCollection.Eyebrows[count].Sprite;
                                 count = 0;
@@ -345,7 +345,7 @@ namespace Assets.FantasyHeroes.Scripts
                         count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Eyes)
                         {
-                            if (sprite.Name == response2.ScriptData.GetString("EYES").ToString())
+                            if (sprite.Name == response.ScriptData.GetString("EYES").ToString())
                             {
                                 enemyHeads[i].Eyes = SpriteCollection.Eyes[count].Sprite;
                                 count = 0;
@@ -356,7 +356,7 @@ namespace Assets.FantasyHeroes.Scripts
                         count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Mouth)
                         {
-                            if (sprite.Name == response2.ScriptData.GetString("MOUTH").ToString())
+                            if (sprite.Name == response.ScriptData.GetString("MOUTH").ToString())
                             {
                                 enemyHeads[i].Mouth = SpriteCollection.Mouth[count].Sprite;
                                 count = 0;
@@ -367,7 +367,7 @@ namespace Assets.FantasyHeroes.Scripts
                         count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Beard)
                         {
-                            if (sprite.Name == response2.ScriptData.GetString("BEARD").ToString())
+                            if (sprite.Name == response.ScriptData.GetString("BEARD").ToString())
                             {
                                 enemyHeads[i].Beard = SpriteCollection.Beard[count].Sprite;
                                 count = 0;
@@ -378,7 +378,7 @@ namespace Assets.FantasyHeroes.Scripts
                         count = 0;
                         foreach (SpriteGroupEntry sprite in SpriteCollection.Helmet)
                         {
-                            if (sprite.Name == response2.ScriptData.GetString("HELMET").ToString())
+                            if (sprite.Name == response.ScriptData.GetString("HELMET").ToString())
                             {
                                 enemyHeads[i].Helmet = SpriteCollection.Helmet[count].Sprite;
                                 count = 0;
@@ -392,37 +392,37 @@ namespace Assets.FantasyHeroes.Scripts
                         // float.Parse accepts the leading spaces and reads the dot that
                         // Color.ToString() writes whatever the device's culture, and all four
                         // parts are required.
-                        string hColor1 = (response2.ScriptData.GetString("HAIRCOLOR")).ToString();
-                        var hColor1Intermediate = hColor1.Replace("RGBA(", string.Empty);
-                        var hColor1Intermediate2 = hColor1Intermediate.Replace(")", string.Empty);
-                        string[] hColor1Split = hColor1Intermediate2.Split(',');
-                        enemyHeads[i].HairRenderer.color = new Color(float.Parse(hColor1Split[0], CultureInfo.InvariantCulture), float.Parse(hColor1Split[1], CultureInfo.InvariantCulture), float.Parse(hColor1Split[2], CultureInfo.InvariantCulture), float.Parse(hColor1Split[3], CultureInfo.InvariantCulture));
+                        string hairColor = response.ScriptData.GetString("HAIRCOLOR").ToString();
+                        var replaceHairColor = hairColor.Replace("RGBA(", string.Empty);
+                        var replaceHairColors = replaceHairColor.Replace(")", string.Empty);
+                        string[] hairColorValues = replaceHairColors.Split(',');
+                        enemyHeads[i].HairRenderer.color = new Color(float.Parse(hairColorValues[0], CultureInfo.InvariantCulture), float.Parse(hairColorValues[1], CultureInfo.InvariantCulture), float.Parse(hairColorValues[2], CultureInfo.InvariantCulture), float.Parse(hairColorValues[3], CultureInfo.InvariantCulture));
 
-                        string hColor2 = (response2.ScriptData.GetString("EYEBROWSCOLOR")).ToString();
-                        var hColor2Intermediate = hColor2.Replace("RGBA(", string.Empty);
-                        var hColor2Intermediate2 = hColor2Intermediate.Replace(")", string.Empty);
-                        string[] hColor2Split = hColor2Intermediate2.Split(',');
-                        enemyHeads[i].EyebrowsRenderer.color = new Color(float.Parse(hColor2Split[0], CultureInfo.InvariantCulture), float.Parse(hColor2Split[1], CultureInfo.InvariantCulture), float.Parse(hColor2Split[2], CultureInfo.InvariantCulture), float.Parse(hColor2Split[3], CultureInfo.InvariantCulture));
+                        string eyebrowsColor = response.ScriptData.GetString("EYEBROWSCOLOR").ToString();
+                        var replaceEyebrowsColor = eyebrowsColor.Replace("RGBA(", string.Empty);
+                        var replaceEyebrowsColors = replaceEyebrowsColor.Replace(")", string.Empty);
+                        string[] eyebrowsColorValues = replaceEyebrowsColors.Split(',');
+                        enemyHeads[i].EyebrowsRenderer.color = new Color(float.Parse(eyebrowsColorValues[0], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[1], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[2], CultureInfo.InvariantCulture), float.Parse(eyebrowsColorValues[3], CultureInfo.InvariantCulture));
 
-                        string hColor3 = (response2.ScriptData.GetString("EYESCOLOR")).ToString();
-                        var hColor3Intermediate = hColor3.Replace("RGBA(", string.Empty);
-                        var hColor3Intermediate2 = hColor3Intermediate.Replace(")", string.Empty);
-                        string[] hColor3Split = hColor3Intermediate2.Split(',');
-                        enemyHeads[i].EyesRenderer.color = new Color(float.Parse(hColor3Split[0], CultureInfo.InvariantCulture), float.Parse(hColor3Split[1], CultureInfo.InvariantCulture), float.Parse(hColor3Split[2], CultureInfo.InvariantCulture), float.Parse(hColor3Split[3], CultureInfo.InvariantCulture));
+                        string eyesColor = response.ScriptData.GetString("EYESCOLOR").ToString();
+                        var replaceEyesColor = eyesColor.Replace("RGBA(", string.Empty);
+                        var replaceEyesColors = replaceEyesColor.Replace(")", string.Empty);
+                        string[] eyesColorValues = replaceEyesColors.Split(',');
+                        enemyHeads[i].EyesRenderer.color = new Color(float.Parse(eyesColorValues[0], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[1], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[2], CultureInfo.InvariantCulture), float.Parse(eyesColorValues[3], CultureInfo.InvariantCulture));
 
-                        string hColor4 = (response2.ScriptData.GetString("BEARDCOLOR")).ToString();
-                        var hColor4Intermediate = hColor4.Replace("RGBA(", string.Empty);
-                        var hColor4Intermediate2 = hColor4Intermediate.Replace(")", string.Empty);
-                        string[] hColor4Split = hColor4Intermediate2.Split(',');
-                        enemyHeads[i].BeardRenderer.color = new Color(float.Parse(hColor4Split[0], CultureInfo.InvariantCulture), float.Parse(hColor4Split[1], CultureInfo.InvariantCulture), float.Parse(hColor4Split[2], CultureInfo.InvariantCulture), float.Parse(hColor4Split[3], CultureInfo.InvariantCulture));
+                        string beardColor = response.ScriptData.GetString("BEARDCOLOR").ToString();
+                        var replaceBeardColor = beardColor.Replace("RGBA(", string.Empty);
+                        var replaceBeardColors = replaceBeardColor.Replace(")", string.Empty);
+                        string[] beardColorValues = replaceBeardColors.Split(',');
+                        enemyHeads[i].BeardRenderer.color = new Color(float.Parse(beardColorValues[0], CultureInfo.InvariantCulture), float.Parse(beardColorValues[1], CultureInfo.InvariantCulture), float.Parse(beardColorValues[2], CultureInfo.InvariantCulture), float.Parse(beardColorValues[3], CultureInfo.InvariantCulture));
 
-                        string hColor5 = (response2.ScriptData.GetString("BODYCOLOR")).ToString();
-                        var hColor5Intermediate = hColor5.Replace("RGBA(", string.Empty);
-                        var hColor5Intermediate2 = hColor5Intermediate.Replace(")", string.Empty);
-                        string[] hColor5Split = hColor5Intermediate2.Split(',');
+                        string bodyColor = response.ScriptData.GetString("BODYCOLOR").ToString();
+                        var replaceBodyColor = bodyColor.Replace("RGBA(", string.Empty);
+                        var replaceBodyColors = replaceBodyColor.Replace(")", string.Empty);
+                        string[] bodyColorValues = replaceBodyColors.Split(',');
                         // The skin color is applied to both head and ears so they match.
-                        enemyHeads[i].HeadRenderer.color = new Color(float.Parse(hColor5Split[0], CultureInfo.InvariantCulture), float.Parse(hColor5Split[1], CultureInfo.InvariantCulture), float.Parse(hColor5Split[2], CultureInfo.InvariantCulture), float.Parse(hColor5Split[3], CultureInfo.InvariantCulture));
-                        enemyHeads[i].EarsRenderer.color = new Color(float.Parse(hColor5Split[0], CultureInfo.InvariantCulture), float.Parse(hColor5Split[1], CultureInfo.InvariantCulture), float.Parse(hColor5Split[2], CultureInfo.InvariantCulture), float.Parse(hColor5Split[3], CultureInfo.InvariantCulture));
+                        enemyHeads[i].HeadRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
+                        enemyHeads[i].EarsRenderer.color = new Color(float.Parse(bodyColorValues[0], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[1], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[2], CultureInfo.InvariantCulture), float.Parse(bodyColorValues[3], CultureInfo.InvariantCulture));
 
                         // Initialize runs only after every sprite and color is set, and the
                         // portrait is revealed after that.
