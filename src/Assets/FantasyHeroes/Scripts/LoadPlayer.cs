@@ -67,17 +67,17 @@ namespace Assets.FantasyHeroes.Scripts
 				{
 					rank.text = ((int)(response.Currency2.HasValue ? response.Currency2.Value : 0)).ToString();
 				}
-                foreach (TextMeshPro a1tt in arena1TicketText)
+                foreach (TextMeshPro arena1Ticket in arena1TicketText)
                 {
-                    a1tt.text = ((int)(response.Currency4.HasValue ? response.Currency4.Value : 0)).ToString();
+                    arena1Ticket.text = ((int)(response.Currency4.HasValue ? response.Currency4.Value : 0)).ToString();
                 }
-                foreach (TextMeshPro a2tt in arena2TicketText)
+                foreach (TextMeshPro arena2Ticket in arena2TicketText)
                 {
-                    a2tt.text = ((int)(response.Currency5.HasValue ? response.Currency5.Value : 0)).ToString();
+                    arena2Ticket.text = ((int)(response.Currency5.HasValue ? response.Currency5.Value : 0)).ToString();
                 }
-                foreach (TextMeshPro a3tt in arena3TicketText)
+                foreach (TextMeshPro arena3Ticket in arena3TicketText)
                 {
-                    a3tt.text = ((int)(response.Currency6.HasValue ? response.Currency6.Value : 0)).ToString();
+                    arena3Ticket.text = ((int)(response.Currency6.HasValue ? response.Currency6.Value : 0)).ToString();
                 }
                 foreach (TextMeshPro name in displayNameText)
 				{
