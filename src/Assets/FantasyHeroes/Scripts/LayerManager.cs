@@ -12,19 +12,18 @@ namespace Assets.FantasyHeroes.Scripts
         {
             for (int i = 0; i < this.Sprites.Count; i++)
             {
-                int num = 10;
                 // Indices map to 0, 10, 20 and so on, leaving gaps of nine for inserting sprites
                 // without renumbering all.
-                this.Sprites[i].sortingOrder = num * i;
+                this.Sprites[i].sortingOrder = 10 * i;
             }
         }
 
         public void ReadSpriteList()
         {
             // Includes inactive children; OrderBy is stable, so ties keep hierarchy order.
-            this.Sprites = (from i in base.GetComponentsInChildren<SpriteRenderer>(true)
+            this.Sprites = (from i in GetComponentsInChildren<SpriteRenderer>(true)
                            orderby i.sortingOrder
-                           select i).ToList<SpriteRenderer>();
+                           select i).ToList();
         }
     }
 }
